@@ -12,6 +12,7 @@ namespace Example
             Console.WriteLine("Key: " + key);
             Console.WriteLine("CheckKey: " + LicenceKeyGen.CheckKey(email, key));
             Console.WriteLine("CheckExpiryDate: " + LicenceKeyGen.CheckExpiryDate(email, key).ToString("yyyy-MM-dd"));
+            Console.WriteLine("GetComputerID: " + LicenceKeyGen.GetComputerID());
             }
         }
 }

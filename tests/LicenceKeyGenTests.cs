@@ -34,5 +34,13 @@ namespace LicenceKey
             altered[altered.Length - 5] = altered[altered.Length - 5] == 'A' ? 'B' : 'A';
             Assert.False(LicenceKeyGen.CheckKey(Email, new string(altered)));
             }
+
+        [Fact]
+        public void ComputerIDIsSteady()
+            {
+            string computerID = LicenceKeyGen.GetComputerID();
+            Assert.NotEmpty(computerID);
+            Assert.Equal(computerID, LicenceKeyGen.GetComputerID());
+            }
         }
 }
