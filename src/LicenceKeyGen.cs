@@ -35,8 +35,7 @@ namespace LicenceKey
             String charValues = "";
             for(int i = 0; i < charArray.Length; i++)
                 {
-                int intValue = charArray[i];
-                charValues = charValues + (intValue + 6).ToString();
+                charValues = charValues + (charArray[i] + 6).ToString();
                 }
             return charValues;
             }
